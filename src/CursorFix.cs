@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CursorFix : MonoBehaviour
+{
+    void Start(){
+        Cursor.visible = true;
+    }
+}

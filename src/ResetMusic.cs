@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResetMusic : MonoBehaviour
+{
+    private void Start()
+    {
+        MusicManager.Instance.SwitchToTrack1();
+    }
+}
