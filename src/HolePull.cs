@@ -1,7 +1,7 @@
 /*
  * Pulls a moving ball toward the hole once it comes within attractionDistance. While pulling, it
- * turns off the ball's FrictionScript, and it re-enables friction whenever the pull does not
- * apply.
+ * turns off the ball's FrictionScript, and it re-enables friction once its pull stops applying, so
+ * that the bowling lane's own switch-off holds.
  */
 using UnityEngine;
 
@@ -13,6 +13,7 @@ public class HolePull : MonoBehaviour
 
     private Rigidbody ballRigidbody;
     private FrictionScript frictionScript;
+    private bool pulling;
     
     void Start()
     {
@@ -31,6 +32,7 @@ public class HolePull : MonoBehaviour
             if(ballRigidbody.velocity.magnitude > 0.02)
             {
                 frictionScript.enabled = false;
+                pulling = true;
                 Vector3 attractionDirection = (hole.position - transform.position).normalized;
                 // The acceleration grows as the ball nears the hole. With strength 2, it is 4 at
                 // distance 0.5 and 8 at distance 0.25.
@@ -39,6 +41,10 @@ public class HolePull : MonoBehaviour
             }
         }
 
-        frictionScript.enabled = true;
+        if (pulling)
+        {
+            frictionScript.enabled = true;
+            pulling = false;
+        }
     }
 }

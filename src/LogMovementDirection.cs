@@ -1,0 +1,12 @@
+/*
+ * The directions a log can slide in; LogSpawnManager maps each to its unit vector.
+ */
+public enum LogMovementDirection
+{
+    Back,
+    Down,
+    Forward,
+    Left,
+    Right,
+    Up
+}
