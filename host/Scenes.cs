@@ -126,7 +126,7 @@ static class Scenes
 
         // The cup's floor lies 0.12 below the ground; the hole's own point is where a ball rests on it.
         var hole = Obj("Hole", new Vector3(0, -0.02f, 8.5f));
-        Add<BoxCollider>(hole, "center", new Vector3(0, -0.15f, 0), "size", new Vector3(1, 0.1f, 1));
+        Add<BoxCollider>(hole, "center", new Vector3(0, -0.15f, 0), "size", new Vector3(4, 0.1f, 4));
         Add<Hole>(hole, "puttScript", putt, "player", ball, "par", pars[n - 1], "scoreText", scoreText);
         var flag = Obj("Flag", new Vector3(0, 0.52f, 0), hole.transform);
         Add<FlagFloats>(flag, "flag", flag.transform, "player", ball.transform);
