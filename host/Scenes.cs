@@ -68,11 +68,8 @@ static class Scenes
     static object[] SettingsFields(Transform parent)
     {
         var fields = new List<object>();
-        foreach (var name in new[] { "volume", "fov", "sensitivity" })
-        {
-            string shown = name == "fov" ? "FOV" : char.ToUpper(name[0]) + name[1..];
-            fields.AddRange(new object[] { name + "Slider", Add<Slider>(Obj(shown, parent: parent)), name + "Label", Label(shown + " Label", parent: parent) });
-        }
+        foreach (var (field, shown) in new[] { ("volume", "Volume"), ("fov", "FOV"), ("sensitivity", "Sensitivity") })
+            fields.AddRange(new object[] { field + "Slider", Add<Slider>(Obj(shown, parent: parent)), field + "Label", Label(shown + " Label", parent: parent) });
         return fields.Concat(new object[] { "settingsReturnButton", MakeButton("Return", parent) }).ToArray();
     }
 

@@ -96,8 +96,11 @@ public class JobTests : Play
         Near(new Vector3(3, 0.01f, 0) + direction * 5.21f, line.GetPosition(1));
         var ring = Find<LineRenderer>("Circle");
         Assert.Equal(51, ring.positionCount);
-        Assert.All(Enumerable.Range(0, 51).Select(ring.GetPosition), p => Near(0.21f, (p - new Vector3(3, p.y, 0)).magnitude));
-        Assert.All(Enumerable.Range(0, 51).Select(ring.GetPosition), p => Near(0.01f, p.y));
+        Assert.All(Enumerable.Range(0, 51).Select(ring.GetPosition), p =>
+        {
+            Near(0.01f, p.y);
+            Near(0.21f, (p - new Vector3(3, p.y, 0)).magnitude);
+        });
         Assert.True(Putt.enabled);
         Run("mouse down", "mouse up", "wait 0.02");
         Assert.Equal((0, 0, false), (line.positionCount, ring.positionCount, Putt.enabled));
