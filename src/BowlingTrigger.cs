@@ -30,13 +30,13 @@ public class BowlingTrigger : MonoBehaviour
     }
     private void OnTriggerExit(Collider other)
     {
-        freeLookCamera.gameObject.SetActive(true);
-        staticCamera.gameObject.SetActive(true);
+        freeLookCamera.gameObject.SetActive(!cameraSwitcher.isStaticCameraActive);
+        staticCamera.gameObject.SetActive(cameraSwitcher.isStaticCameraActive);
         bowlingCam.Priority = 1;
         bowlingCam.gameObject.SetActive(false);
         cameraSwitcher.enabled = true;
         frictionScript.enabled = true;
-        puttScript.enabled = true;
+        puttScript.enabled = !cameraSwitcher.isStaticCameraActive;
 
     }
 }

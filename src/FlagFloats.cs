@@ -28,9 +28,9 @@ public class FlagFloats : MonoBehaviour
     private void Update()
     {
         // Check if the player is within the threshold distance
-        float distance = Vector3.Distance(player.position, flag.position);
-        // The distance is measured to the flag's current, possibly raised, position, so the
-        // trigger range moves with the flag.
+        float distance = Vector3.Distance(player.position, originalPosition);
+        // The distance is measured to the flag's lowered position, so raising the flag does not
+        // move it out of range.
         shouldRaise = (distance < thresholdDistance);
 
         // Set the target position based on whether the flag should be raised

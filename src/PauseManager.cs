@@ -118,10 +118,13 @@ public class PauseManager : MonoBehaviour
         fovSlider.value = PlayerPrefs.GetFloat("FOV");
         sensitivitySlider.value = PlayerPrefs.GetFloat("Sensitivity");
 
+        volumeSlider.onValueChanged.RemoveListener(AdjustVolume);
         volumeSlider.onValueChanged.AddListener(AdjustVolume);
         AdjustVolume(PlayerPrefs.GetFloat("Volume"));
+        sensitivitySlider.onValueChanged.RemoveListener(AdjustSensitivity);
         sensitivitySlider.onValueChanged.AddListener(AdjustSensitivity);
         AdjustSensitivity(PlayerPrefs.GetFloat("Sensitivity"));
+        fovSlider.onValueChanged.RemoveListener(AdjustFOV);
         fovSlider.onValueChanged.AddListener(AdjustFOV);
         AdjustFOV(PlayerPrefs.GetFloat("FOV"));
     }
@@ -150,7 +153,7 @@ public class PauseManager : MonoBehaviour
         PlayerPrefs.SetFloat("Sensitivity", sensitivity);
         PlayerPrefs.SetFloat("Sensitivity", sensitivity);
         PlayerPrefs.Save();
-        sensitivityLabel.text = sensitivity.ToString("0");
+        sensitivityLabel.text = sensitivity.ToString("0.##");
     }
 
     public void QuitConfirmBox()

@@ -43,10 +43,10 @@ public class PuttScript : MonoBehaviour
     {
         
 
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown(0) && rb.velocity.magnitude <= 0.001f)
         {
             isCharging = true;
-            // The respawn position is recorded at the start of charging, before the ball moves.
+            // The respawn position is recorded at the start of charging, while the ball rests.
             oOBScript.StartCharging(transform.position); // Get the current position of the ball when the player starts charging
         }
 
@@ -102,5 +102,7 @@ public class PuttScript : MonoBehaviour
         // When the script is enabled, allow the player to input putt again
         isCharging = false;
         power = 0f;
+        cancelTimer = 0f;
+        powerBarGradient.fillAmount = 0f;
     }
 }

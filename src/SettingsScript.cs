@@ -76,7 +76,7 @@ public class SettingsScript : MonoBehaviour
         PlayerPrefs.SetFloat("Sensitivity", sensitivity);
         PlayerPrefs.SetFloat("Sensitivity", sensitivity);
         PlayerPrefs.Save();
-        sensitivityLabel.text = sensitivity.ToString("0");
+        sensitivityLabel.text = sensitivity.ToString("0.##");
     }
 
     public void AdjustGameVolume(float volume){

@@ -52,11 +52,11 @@ public class TeleportOnCollision : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
-        freeLookCamera.gameObject.SetActive(true);
-        staticCamera.gameObject.SetActive(true);
+        freeLookCamera.gameObject.SetActive(!cameraSwitcher.isStaticCameraActive);
+        staticCamera.gameObject.SetActive(cameraSwitcher.isStaticCameraActive);
         placeCam.gameObject.SetActive(false);
         cameraSwitcher.enabled = true;
         frictionScript.enabled = true;
-        puttScript.enabled = true;
+        puttScript.enabled = !cameraSwitcher.isStaticCameraActive;
     }
 }

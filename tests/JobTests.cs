@@ -321,6 +321,14 @@ public class JobTests : Play
         Assert.Null(GameObject.Find("Placing Camera"));
         Assert.NotNull(GameObject.Find("Free Look Camera"));
         Assert.True(Find<CameraSwitcher>("Camera Controls").enabled && Find<FrictionScript>("Golf Ball Model").enabled);
+        // A lane entered in the static view gives the static view back, with no putting.
+        Host.Start();
+        Run("load hole5", "place Golf Ball 5 0.1 0", "mouse down", "wait 1", "mouse up", "key C");
+        foreach (var wait in new[] { "wait 3.7", "wait 1" }) // left the lane, then cameras restored
+        {
+            Run(wait);
+            Assert.Equal((false, true, false), (GameObject.Find("Free Look Camera") != null, GameObject.Find("Static Camera") != null, Putt.enabled));
+        }
     }
 
     [Fact]
