@@ -1,6 +1,6 @@
 /*
  * Handles putting with the left mouse button. Pressing starts charging and records the ball's
- * position for OBScript. Holding builds power over chargeTime and fills the power bar. Releasing
+ * position for OOBScript. Holding builds power over chargeTime and fills the power bar. Releasing
  * applies an impulse along the camera's horizontal forward direction and counts a stroke. Holding
  * at full power for another two seconds cancels the shot. DirectionIndicator and CameraSwitcher
  * enable and disable this component, and OnEnable clears any charge in progress.
