@@ -32,8 +32,8 @@ public class MusicManager : MonoBehaviour
     public void SwitchToTrack2()
     {
         float currentTime = track1.time;
-        float currentSegmentStartTime = currentTime % track1SegmentLength;
-        track2.time = currentSegmentStartTime;
+        float currentSegmentOffset = currentTime % track1SegmentLength;
+        track2.time = currentSegmentOffset;
         track1.Stop();
         track2.Play();
     }
