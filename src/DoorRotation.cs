@@ -7,6 +7,6 @@ public class DoorRotation : MonoBehaviour
     
     private void Update() 
     {
-        transform.Rotate(Vector3.up, 1 * rotationSpeed * Time.deltaTime);   
+        transform.Rotate(Vector3.up, rotationSpeed * Time.deltaTime);   
     }
 }
